@@ -1,0 +1,14 @@
+/// <summary>
+/// Unity saves enum fields as integers, so keep these numbers fixed.
+/// </summary>
+[System.Serializable]
+public enum AAMode
+{
+	FXAA2 = 0,
+	FXAA3Console = 1,
+	FXAA1PresetA = 2,
+	FXAA1PresetB = 3,
+	NFAA = 4,
+	SSAA = 5,
+	DLAA = 6,
+}
