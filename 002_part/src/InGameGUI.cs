@@ -232,7 +232,7 @@ public class InGameGUI : MonoBehaviour {
 		else if(GetComponent<GameManager>().isCrashed()) {
 			// heyzapCount makes a failure count only once per scene. Once three failures have been
 			// recorded, the next failure shows the interstitial and the counter starts again.
-			if(LevelManager.numTries >= 3 && !heyzapPopup) {
+			if(LevelManager.numTries >= 3 && !heyzapPopup && !heyzapCount) {
 				HZInterstitialAd.show("default");
 				heyzapPopup = true;
 				LevelManager.numTries = 0;
@@ -268,7 +268,7 @@ public class InGameGUI : MonoBehaviour {
 			}
 		}
 		else if(GetComponent<GameManager>().getTimeLeft() <= 0) {
-			if(LevelManager.numTries >= 3 && !heyzapPopup) {
+			if(LevelManager.numTries >= 3 && !heyzapPopup && !heyzapCount) {
 				HZInterstitialAd.show("default");
 				heyzapPopup = true;
 				LevelManager.numTries = 0;
