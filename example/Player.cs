@@ -29,6 +29,17 @@ public static class Player {
 	static List<Finger> fingers = new List<Finger>();
 	static List<string> lastShown = new List<string>();
 
+	/// <summary>
+	/// Registers the scenes and loads the main menu, with no finger down.
+	/// </summary>
+	public static void start () {
+		fingers.Clear();
+		lastShown.Clear();
+		Engine.quitting = false;
+		Scenes.register();
+		Engine.load(0);
+	}
+
 	public static void run (TextReader script) {
 		string line;
 		while ((line = script.ReadLine()) != null && command(line)) {

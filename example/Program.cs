@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using UnityEngine;
 
 /// <summary>
 /// The start: registers the scenes, loads the main menu and plays the script named on the command
@@ -8,8 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class Program {
 	public static void Main (string[] args) {
-		Scenes.register();
-		Engine.load(0);
+		Player.start();
 		Player.run(args.Length > 0 ? File.OpenText(args[0]) : Console.In);
 	}
 }

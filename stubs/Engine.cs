@@ -100,6 +100,9 @@ namespace UnityEngine {
 				Rect r = t.screenRect;
 				shown.Add("GUITexture " + t.gameObject.name + " " + new Rect(r.x, Screen.height - r.y - r.height, r.width, r.height));
 			}
+			if (Camera.main) {
+				shown.Add("Camera " + Camera.main.gameObject.name);
+			}
 			if (next >= 0) {
 				load(next);
 			}
