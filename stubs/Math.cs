@@ -112,7 +112,8 @@ namespace UnityEngine {
 
 		static float degrees (double radians) {
 			float d = (float)(radians * 180 / Math.PI);
-			return d < 0 ? d + 360 : d;
+			// Abs turns -0 into 0.
+			return d < 0 ? d + 360 : Math.Abs(d);
 		}
 
 		/// <summary>
