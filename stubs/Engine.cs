@@ -123,7 +123,7 @@ namespace UnityEngine {
 			foreach ((GameObject self, GameObject other) in new[] { (a, b), (b, a) }) {
 				Collider c = other.GetComponent<Collider>();
 				object value = method == "OnCollisionEnter" ? new Collision { collider = c } : c;
-				self.components.ToList().ForEach(part => call(part, method, value));
+				self.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
