@@ -173,14 +173,18 @@ public class JobTests {
 
 	[Fact]
 	public void insideCameraCopiesItselfAndBecomesTheMainCamera () {
+		// The main menu has no camera, so the first copy has no main camera to untag.
 		Play.start();
-		Camera old = new GameObject("Old Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 		Camera inside = new GameObject("Inside Camera").AddComponent<Camera>();
 		new GameObject("Bus").AddComponent<InsideCamera>().insideCam = inside;
 		Play.frame();
-		Assert.Equal(new Vector3(0, 1, 0), Play.at("Inside Camera(Clone)").position);
-		Assert.Same(inside, Camera.main);
-		Assert.Equal(string.Empty, old.tag);
+		Camera first = Camera.main;
+		Assert.Equal("Inside Camera(Clone)", first.gameObject.name);
+		Assert.Equal(new Vector3(0, 1, 0), first.transform.position);
+		new GameObject("Bus").AddComponent<InsideCamera>().insideCam = inside;
+		Play.frame();
+		Assert.NotSame(first, Camera.main);
+		Assert.Equal(new[] { "Untagged", "Untagged" }, new[] { first.tag, inside.tag });
 	}
 
 	[Fact]
