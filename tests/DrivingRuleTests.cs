@@ -62,12 +62,21 @@ public class DrivingRuleTests {
 		SteeringWheel wheel = Play.find<SteeringWheel>();
 		Play.frame(finger(150, 500, TouchPhase.Began));
 		Play.frame(finger(300, 500, TouchPhase.Moved));
-		Assert.Equal(1, wheel.angle);
+		Assert.Equal(0.7f + 40 / 60f, wheel.angle, 4);
 		Play.frame(finger(300, 500, TouchPhase.Ended));
 		Assert.Equal(0, wheel.angle);
 		Play.frame(finger(300, 500, TouchPhase.Began));
 		Play.frame(finger(150, 500, TouchPhase.Moved));
-		Assert.Equal(-1, wheel.angle);
+		Assert.Equal(-0.7f - 40 / 60f, wheel.angle, 4);
+		// A low setting makes each step less than a degree, which still adds up.
+		PlayerPrefs.SetInt("steeringSensitivity", 50);
+		wheel.updateSteeringSensitivity();
+		Play.frame(finger(150, 500, TouchPhase.Ended));
+		Play.lines("frames 1");
+		Play.frame(finger(150, 500, TouchPhase.Began));
+		Play.frame(finger(300, 500, TouchPhase.Moved));
+		Play.frame(finger(300, 520, TouchPhase.Moved));
+		Assert.Equal(2 * (0.7f / 11 + 40 / 60f), wheel.angle, 4);
 	}
 
 	[Fact]
@@ -93,7 +102,7 @@ public class DrivingRuleTests {
 	public void sensitivitySettingGives07At100AndScalesAboveAndBelow () {
 		Play.level1();
 		SteeringWheel wheel = Play.find<SteeringWheel>();
-		foreach ((int setting, float sensitivity) in new[] { (100, 0.7f), (150, 7f), (50, 0.028f) }) {
+		foreach ((int setting, float sensitivity) in new[] { (100, 0.7f), (101, 0.84f), (150, 7.7f), (99, 0.7f / 1.2f), (50, 0.7f / 11) }) {
 			PlayerPrefs.SetInt("steeringSensitivity", setting);
 			wheel.updateSteeringSensitivity();
 			Assert.Equal(sensitivity, Play.field<float>(wheel, "steeringSensitivity"), 4);

@@ -132,7 +132,7 @@ public class JobTests {
 		Assert.Equal(timeLeft, Play.find<GameManager>().getTimeLeft());
 		Play.lines("tap 760 135", "frames 1");
 		Assert.Equal(196, PlayerPrefs.GetInt("steeringSensitivity", 0));
-		Assert.Equal(0.7f * 96 * 0.2f, Play.field<float>(Play.find<SteeringWheel>(), "steeringSensitivity"), 3);
+		Assert.Equal(0.7f * (1 + 96 * 0.2f), Play.field<float>(Play.find<SteeringWheel>(), "steeringSensitivity"), 3);
 		Assert.True(Play.shows("Label \"Steering sensitivity(98):\""));
 		Play.lines("tap 585 275", "frames 1");
 		Assert.Equal(new[] { 100, 30, 30 }, new[] { "steeringSensitivity", "steeringPosX", "steeringPosY" }.Select(k => PlayerPrefs.GetInt(k, 0)));

@@ -11,7 +11,7 @@ public class SteeringWheel : MonoBehaviour {
 	/// steering and sprung back toward 0 after release.
 	/// </summary>
 	public Texture2D texture;
-public int angle;
+public float angle;
 
 	public Vector2 size = new Vector2(128,128);
 	
@@ -334,10 +334,10 @@ public int angle;
 						var newAngle = getAngle(touchPos.x,touchPos.y);
 						// getAngle grows counter-clockwise, so subtracting the new angle makes
 						// clockwise motion turn the wheel right.
-						angle = (int)(angle + (startAngle-newAngle));
+						angle = angle + (startAngle-newAngle);
 						startAngle= newAngle;
 						
-						int quad = getQuadrant(touchPos.x-pivot.x, pivot.y-touchPos.y-pivot.y);
+						int quad = getQuadrant(touchPos.x-pivot.x, pivot.y-touchPos.y);
 						quadrantTouched[quad] = true;
 						
 						steering = true;
@@ -402,8 +402,8 @@ public int angle;
 	
 	
 	public void updateSteeringSensitivity () {
-		// Setting 100 gives 0.7; above 100 scales linearly, e.g. 150 gives 0.7*50*0.2 = 7; below
-		// 100 shrinks, e.g. 50 gives 0.7/50*2 = 0.028.
+		// Setting 100 gives 0.7; above 100 grows linearly, e.g. 150 gives 0.7*(1+50*0.2) = 7.7;
+		// below 100 shrinks, e.g. 50 gives 0.7/(1+50*0.2) = 0.064.
 		float sensitivity = PlayerPrefs.GetInt("steeringSensitivity", 100);
 		float factor = 0.7f;
 		
@@ -411,10 +411,10 @@ public int angle;
 			steeringSensitivity = 1 * factor;
 		}
 		else if (sensitivity > 100){
-			steeringSensitivity = factor * (sensitivity-100)*0.2f;
+			steeringSensitivity = factor * (1 + (sensitivity-100)*0.2f);
 		}
 		else if (sensitivity < 100){
-			steeringSensitivity = factor/(100-sensitivity)*2;
+			steeringSensitivity = factor/(1 + (100-sensitivity)*0.2f);
 		}
 	}
 	
@@ -437,9 +437,9 @@ public int angle;
 	void OnGUI () {
 		if (steering){
 			if (currentDir == SteeringDir.Right)
-				angle = (int)(angle + (steeringSpeed + Time.deltaTime*40));
+				angle = angle + (steeringSpeed + Time.deltaTime*40);
 			else if (currentDir == SteeringDir.Left)
-				angle = (int)(angle - (steeringSpeed + Time.deltaTime*40));
+				angle = angle - (steeringSpeed + Time.deltaTime*40);
 			
 			if (angle > 540){
 				angle = 540;
