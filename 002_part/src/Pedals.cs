@@ -37,6 +37,10 @@ public class Pedals : MonoBehaviour {
 	private float realInsetXGas=-110;
 	private float realInsetYGas=30;
 	
+	// The rest heights as Start left them, scaled or as authored.
+	private float restYBrake;
+	private float restYGas;
+	
 	private GameManager gameManager;
 	
 	// Use this for initialization
@@ -111,6 +115,8 @@ public class Pedals : MonoBehaviour {
 			brakeInset.y=realInsetYBrake*1.5f;
 			brakePedal.pixelInset=brakeInset;
 		}
+		restYBrake = brakePedal.pixelInset.y;
+		restYGas = gasPedal.pixelInset.y;
 	}
 	
 	public void setAccel(float faccel){
@@ -135,7 +141,7 @@ public class Pedals : MonoBehaviour {
 			// Each frame the pedal is held it sinks 5 px, down to a floor; Update snaps it back to
 			// its rest y once released.
 			brakeInset.y-=5;
-			if (brakeInset.y < 40) brakeInset.y = 40;
+			if (brakeInset.y < restYBrake-10) brakeInset.y = restYBrake-10;
 			brakePedal.pixelInset = brakeInset;
 		}
 			
@@ -179,7 +185,7 @@ public class Pedals : MonoBehaviour {
 			bAccel = true;
 			Rect gasInset = gasPedal.pixelInset;
 			gasInset.y-=5;
-			if (gasInset.y < 10) gasInset.y = 10;
+			if (gasInset.y < restYGas-20) gasInset.y = restYGas-20;
 			gasPedal.pixelInset = gasInset;
 		}
 	}
@@ -201,7 +207,7 @@ public class Pedals : MonoBehaviour {
 				
 				Rect brakeInset = brakePedal.pixelInset;
 				brakeInset.y-=5;
-				if (brakeInset.y < 40) brakeInset.y = 40;
+				if (brakeInset.y < restYBrake-10) brakeInset.y = restYBrake-10;
 				brakePedal.pixelInset = brakeInset;
 			}
 			
@@ -238,7 +244,7 @@ public class Pedals : MonoBehaviour {
 				bAccel = true;
 				Rect gasInset = gasPedal.pixelInset;
 				gasInset.y-=5;
-				if (gasInset.y < 10) gasInset.y = 10;
+				if (gasInset.y < restYGas-20) gasInset.y = restYGas-20;
 				gasPedal.pixelInset = gasInset;
 			}
 		}
@@ -261,9 +267,7 @@ public class Pedals : MonoBehaviour {
 		
 		if (!bBrake){
 			Rect brakeInset = brakePedal.pixelInset;
-			// These rest heights must match the realInsetY values; on scaled screens they ignore
-			// the Start scaling.
-			brakeInset.y=50;
+			brakeInset.y=restYBrake;
 			brakePedal.pixelInset = brakeInset;
 		}
 		
@@ -272,7 +276,7 @@ public class Pedals : MonoBehaviour {
 			// to about 0.46 after 15 frames.
 			accel *= 0.95f;
 			Rect gasInset = gasPedal.pixelInset;
-			gasInset.y=30;
+			gasInset.y=restYGas;
 			gasPedal.pixelInset = gasInset;
 		}
 	}
