@@ -72,7 +72,6 @@ public class DrivingRuleTests {
 		PlayerPrefs.SetInt("steeringSensitivity", 50);
 		wheel.updateSteeringSensitivity();
 		Play.frame(finger(150, 500, TouchPhase.Ended));
-		Play.lines("frames 1");
 		Play.frame(finger(150, 500, TouchPhase.Began));
 		Play.frame(finger(300, 500, TouchPhase.Moved));
 		Play.frame(finger(300, 520, TouchPhase.Moved));
