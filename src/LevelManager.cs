@@ -249,7 +249,7 @@ public class LevelManager : MonoBehaviour
 			return;
 		}
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activity = ((AndroidJavaObject)unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", new object[1] { activity });
 		leadBolt.Call("loadAd", "LEADBOLT_INTERSTITIAL_SECTION_ID");
 		leadBoltInterstitialImps++;
@@ -258,7 +258,7 @@ public class LevelManager : MonoBehaviour
 	public static void showLeadBoltAudioAd()
 	{
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activity = ((AndroidJavaObject)unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", new object[1] { activity });
 		leadBolt.Call("loadAudioAd", "LEADBOLT_AUDIO_SECTION_ID");
 	}
@@ -266,7 +266,7 @@ public class LevelManager : MonoBehaviour
 	public static void showLeadBoltAlertAd()
 	{
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activity = ((AndroidJavaObject)unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", new object[1] { activity });
 		leadBolt.Call("loadAd", "LEADBOLT_ALERT_SECTION_ID");
 	}
@@ -278,7 +278,7 @@ public class LevelManager : MonoBehaviour
 			return;
 		}
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activity = ((AndroidJavaObject)unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", new object[1] { activity });
 		leadBolt.Call("loadAd", "LEADBOLT_BANNER_SECTION_ID");
 		leadBoltBannerImps++;
@@ -294,7 +294,7 @@ public class LevelManager : MonoBehaviour
 		if (leadBoltWallAdImps >= 2 && leadBoltWallAdImps <= 2)
 		{
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject activity = ((AndroidJavaObject)unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
+			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", new object[1] { activity });
 			leadBolt.Call("loadAd", "LEADBOLT_WALL_SECTION_ID");
 		}
@@ -303,7 +303,7 @@ public class LevelManager : MonoBehaviour
 	public static void showLeadBoltEngagement()
 	{
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activity = ((AndroidJavaObject)unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", new object[1] { activity });
 		leadBolt.Call("loadReEngagement", "LEADBOLT_ENGAGEMENT_SECTION_ID");
 	}

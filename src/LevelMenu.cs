@@ -85,8 +85,8 @@ public class LevelMenu : MonoBehaviour
 			return;
 		}
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activity = ((AndroidJavaObject)unityPlayer).GetStatic<AndroidJavaObject>("currentActivity");
-		((AndroidJavaObject)activity).Call("showAirPlayAd");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		activity.Call("showAirPlayAd");
 		LevelManager.airPlayAdImps++;
 	}
 
@@ -94,8 +94,8 @@ public class LevelMenu : MonoBehaviour
 	{
 		// Stretches the 1280x800 layout to the real screen; X and Y are scaled separately, so the
 		// aspect ratio is not kept.
-		float scaleX = (float)Screen.width / nativeWidth;
-		float scaleY = (float)Screen.height / nativeHeight;
+		float scaleX = Screen.width / nativeWidth;
+		float scaleY = Screen.height / nativeHeight;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scaleX, scaleY, 1f));
 		GUI.skin = skinEnabled;
 		GUI.Box(new Rect(0f, 0f, nativeWidth, nativeHeight), string.Empty);
@@ -104,8 +104,8 @@ public class LevelMenu : MonoBehaviour
 		int column = 1;
 		int row = 1;
 		// With 75x80 buttons: columns = 1280/76 = 16, rows = 800/81 - 1 = 8.
-		int columns = (int)(nativeWidth / (float)(buttonWidth + 1));
-		int rows = (int)(nativeHeight / (float)(buttonHeight + 1) - 1f);
+		int columns = (int)(nativeWidth / (buttonWidth + 1));
+		int rows = (int)(nativeHeight / (buttonHeight + 1) - 1f);
 		int offsetY = 0;
 		// For rowIndex 1 this gives 0, which is clamped to 1.
 		int firstLevel = columns * rowIndex - columns;
@@ -126,7 +126,7 @@ public class LevelMenu : MonoBehaviour
 			if (i <= lastLevel - 3)
 			{
 				GUI.skin = skinEnabled;
-				if (GUI.Button(new Rect((float)((column - 1) * buttonWidth + 10), (float)(row * buttonHeight + 10 + offsetY), buttonWidth, buttonHeight), RuntimeServices.op_Addition(string.Empty, i)) && !loading)
+				if (GUI.Button(new Rect((column - 1) * buttonWidth + 10, row * buttonHeight + 10 + offsetY, buttonWidth, buttonHeight), RuntimeServices.op_Addition(string.Empty, i)) && !loading)
 				{
 					loading = true;
 					// Scene index = level number + 3.
@@ -137,7 +137,7 @@ public class LevelMenu : MonoBehaviour
 			else
 			{
 				GUI.skin = skinDisabled;
-				GUI.Button(new Rect((float)((column - 1) * buttonWidth + 10), (float)(row * buttonHeight + 10 + offsetY), buttonWidth, buttonHeight), string.Empty);
+				GUI.Button(new Rect((column - 1) * buttonWidth + 10, row * buttonHeight + 10 + offsetY, buttonWidth, buttonHeight), string.Empty);
 			}
 			if (row <= rows && column < columns)
 			{

@@ -79,13 +79,13 @@ public class MainMenu : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.skin = mainMenuSkin;
-		float scaleX = (float)Screen.width / nativeWidth;
-		float scaleY = (float)Screen.height / nativeHeight;
+		float scaleX = Screen.width / nativeWidth;
+		float scaleY = Screen.height / nativeHeight;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scaleX, scaleY, 1f));
 		GUI.Box(new Rect(0f, 0f, nativeWidth, nativeHeight), string.Empty);
 		// Compares the real screen height, not the scaled canvas, so the title is hidden on
 		// screens under 320 pixels tall.
-		if ((float)Screen.height >= 320f)
+		if (Screen.height >= 320)
 		{
 			GUI.color = new Color(0.2f, 0.2f, 0.2f);
 			GUI.Label(new Rect(nativeWidth / 2f - 171f, 30f, 350f, 60f), "BUS PARKING 3D");

@@ -19,7 +19,7 @@ public class ParkingSensor : MonoBehaviour
 	/// </summary>
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		if (!((Component)collision.collider).CompareTag("ParkingSpot") && !((Component)collision.collider).CompareTag("Ground") && collision.collider != ((Component)this).collider)
+		if (!collision.collider.CompareTag("ParkingSpot") && !collision.collider.CompareTag("Ground") && collision.collider != collider)
 		{
 			GameObject.FindWithTag("GameManager").SendMessage("crash");
 		}
@@ -30,7 +30,7 @@ public class ParkingSensor : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Component)other).CompareTag("ParkingSpot"))
+		if (other.CompareTag("ParkingSpot"))
 		{
 			GameObject.FindWithTag("GameManager").SendMessage("parkingSpotEnter");
 		}
@@ -38,7 +38,7 @@ public class ParkingSensor : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (((Component)other).CompareTag("ParkingSpot"))
+		if (other.CompareTag("ParkingSpot"))
 		{
 			GameObject.FindWithTag("GameManager").SendMessage("parkingSpotExit");
 		}
