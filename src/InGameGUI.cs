@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Draws the in-level overlay in a 1280x800 virtual space. It saves progress and best times, and
@@ -92,7 +91,7 @@ public class InGameGUI : MonoBehaviour {
 		levelBestTime = PlayerPrefs.GetInt ("levelbesttime" + (Application.loadedLevel - 2).ToString(), 999);
 		
 		// The slider range is 1 to 200, with 100 as the default and reset value.
-		steeringSensitivity = UnityBuiltins.parseFloat(PlayerPrefs.GetInt("steeringSensitivity", 100));
+		steeringSensitivity = PlayerPrefs.GetInt("steeringSensitivity", 100);
 		prevSteeringSensitivity = steeringSensitivity;
 		
 		steeringPosX = PlayerPrefs.GetInt("steeringPosX", 30);
@@ -357,7 +356,7 @@ public class InGameGUI : MonoBehaviour {
 			
 			// The slider value is shown halved, with a minimum of 1. For example, 100 is shown as
 			// 50, and 1.5 would give 0, which is shown as 1.
-			int displaySteeringSensitivity = UnityBuiltins.parseInt(steeringSensitivity / 2);
+			int displaySteeringSensitivity = (int)(steeringSensitivity / 2);
 			if(displaySteeringSensitivity == 0) {
 				displaySteeringSensitivity = 1;
 			}
@@ -371,7 +370,7 @@ public class InGameGUI : MonoBehaviour {
 			// Saves and notifies the wheel only when the slider has actually moved, not on every
 			// GUI event.
 			if(prevSteeringSensitivity != steeringSensitivity) {
-				PlayerPrefs.SetInt("steeringSensitivity", UnityBuiltins.parseInt(steeringSensitivity));
+				PlayerPrefs.SetInt("steeringSensitivity", (int)steeringSensitivity);
 				PlayerPrefs.Save();
 				prevSteeringSensitivity = steeringSensitivity;
 				
@@ -384,7 +383,7 @@ public class InGameGUI : MonoBehaviour {
 			// position of 30, 30.
 			if(GUI.Button(new Rect(nativeWidth / 2 - 105, 250, 100, 50), "Reset")) {
 				steeringSensitivity = 100;
-				PlayerPrefs.SetInt("steeringSensitivity", UnityBuiltins.parseInt(steeringSensitivity));
+				PlayerPrefs.SetInt("steeringSensitivity", (int)steeringSensitivity);
 				PlayerPrefs.Save();
 				prevSteeringSensitivity = steeringSensitivity;
 				
@@ -393,11 +392,11 @@ public class InGameGUI : MonoBehaviour {
 				steeringPosX = 30;
 				steeringPosY = 30;
 				
-				PlayerPrefs.SetInt("steeringPosX", UnityBuiltins.parseInt(steeringPosX));
+				PlayerPrefs.SetInt("steeringPosX", (int)steeringPosX);
 				PlayerPrefs.Save();
 				prevSteeringPosX = (int)steeringPosX;
 				
-				PlayerPrefs.SetInt("steeringPosY", UnityBuiltins.parseInt(steeringPosY));
+				PlayerPrefs.SetInt("steeringPosY", (int)steeringPosY);
 				PlayerPrefs.Save();
 				prevSteeringPosY = (int)steeringPosY;
 				

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -126,7 +125,7 @@ public class LevelMenu : MonoBehaviour
 			if (i <= lastLevel - 3)
 			{
 				GUI.skin = skinEnabled;
-				if (GUI.Button(new Rect((column - 1) * buttonWidth + 10, row * buttonHeight + 10 + offsetY, buttonWidth, buttonHeight), RuntimeServices.op_Addition(string.Empty, i)) && !loading)
+				if (GUI.Button(new Rect((column - 1) * buttonWidth + 10, row * buttonHeight + 10 + offsetY, buttonWidth, buttonHeight), i.ToString()) && !loading)
 				{
 					loading = true;
 					// Scene index = level number + 3.
