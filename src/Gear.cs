@@ -171,10 +171,9 @@ public class Gear : MonoBehaviour {
 	public virtual void checkIOSInput () 
 	{		
 		// iOS
-		int i = 0;
-		int lt = Input.touchCount;
+		int touchCount = Input.touchCount;
 		
-		for (i = 0;i < lt; i++)
+		for (int i = 0;i < touchCount; i++)
 		{
 			Touch touch = Input.GetTouch (i);
 			

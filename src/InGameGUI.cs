@@ -362,8 +362,7 @@ public class InGameGUI : MonoBehaviour {
 			}
 			GUI.Label (new Rect(nativeWidth / 2 - 125, 100, 200, 50), "Steering sensitivity(" + displaySteeringSensitivity + "):");
 			
-			Rect steeringRect = new Rect();
-			steeringRect = new Rect(nativeWidth / 2 - 125, 120, 250, 30);
+			Rect steeringRect = new Rect(nativeWidth / 2 - 125, 120, 250, 30);
 			
 			steeringSensitivity = GUI.HorizontalSlider(steeringRect, steeringSensitivity, 1.0f, 200.0f);
 			

@@ -9,9 +9,8 @@ public class RearMirror : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Height is reset every frame so the mirror stays at y 2.9 whatever moves it.
-		float y = 2.9f;
 	   	Vector3 pos = transform.position;
-   		pos.y = y;
+   		pos.y = 2.9f;
    		transform.position = pos;
    		
 	}

@@ -69,15 +69,13 @@ public class VehicleSelect : MonoBehaviour {
 			GameObject vehicle = vehicles[i];
 			
 			if(i < currentVehicleIndex) {
-				int pos = -30 * (i + 1);
 				Vector3 vPos = vehicle.transform.position;
-				vPos.x = pos;
+				vPos.x = -30 * (i + 1);
 				vehicle.transform.position = vPos;
 			}
 			else if (i > currentVehicleIndex) {
-				int pos = 30 * (i + 1);
 				Vector3 vPos = vehicle.transform.position;
-				vPos.x = pos;
+				vPos.x = 30 * (i + 1);
 				vehicle.transform.position = vPos;
 			}
 		}
