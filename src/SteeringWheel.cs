@@ -6,12 +6,12 @@ using UnityEngine;
 
 public class SteeringWheel : MonoBehaviour {
 	
+	public Texture2D texture;
 	/// <summary>
 	/// Rotation in degrees drawn in OnGUI and sent as steering; clamped to ±540 (1.5 turns) while
 	/// steering and sprung back toward 0 after release.
 	/// </summary>
-	public Texture2D texture;
-public float angle;
+	public float angle;
 
 	public Vector2 size = new Vector2(128,128);
 	
@@ -373,11 +373,11 @@ public float angle;
 		
 		int quad = getQuadrant(xDif, yDif);
 		if (quad == 1)
-			angle = Mathf.Asin(yDif/Vector2.Distance(vectX,vectY))*180/3.1415927f;
+			angle = Mathf.Asin(yDif/Vector2.Distance(vectX,vectY))*180/Mathf.PI;
 		else if (quad == 2 || quad == 3)
-			angle = 180-Mathf.Asin(yDif/Vector2.Distance(vectX,vectY))*180/3.1415927f;
+			angle = 180-Mathf.Asin(yDif/Vector2.Distance(vectX,vectY))*180/Mathf.PI;
 		else if (quad == 4)
-			angle = 360+Mathf.Asin(yDif/Vector2.Distance(vectX,vectY))*180/3.1415927f;
+			angle = 360+Mathf.Asin(yDif/Vector2.Distance(vectX,vectY))*180/Mathf.PI;
 		
 		return angle;
 	}
@@ -471,13 +471,13 @@ public float angle;
 		
 		// Scales the wheel to a -1..1 steer value: 250 degrees reaches full steer, anything beyond
 		// is clamped.
-		float yZ = angle*0.004f;
+		float steer = angle*0.004f;
 		
-		if (yZ > 1)
-			yZ = 1;
-		else if (yZ < -1)
-			yZ = -1;
+		if (steer > 1)
+			steer = 1;
+		else if (steer < -1)
+			steer = -1;
 		
-		gameManager.setSteer(yZ);
+		gameManager.setSteer(steer);
 	}
 }
