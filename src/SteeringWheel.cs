@@ -318,8 +318,8 @@ public class SteeringWheel : MonoBehaviour {
 				    touchPos = touch.position;
 				    	
 				    if (touch.phase == TouchPhase.Began){ //first touch
-						// quadrantTouched is never allocated in the shown code; it must be
-						// assigned before this method runs.
+						// Nothing allocates quadrantTouched; it must be assigned before this
+						// method runs.
 						for (var j = 0; j < quadrantTouched.Length; j++){
 							quadrantTouched[j] = false;
 						}
